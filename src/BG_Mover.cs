@@ -67,11 +67,11 @@ public class BG_Mover : MonoBehaviour
         for(int i = 0; i < ItemList.Length; i++)
         {
 
-			// A post behind zero jumps forward by (Length - 1) * postOffset. With 4 posts and an
-			// offset of 10, z = -10 becomes 20.
+			// A post behind zero jumps forward by Length * postOffset. With 4 posts and an
+			// offset of 10, z = -10 becomes 30.
 			if(ItemList[i].localPosition.z < 0)
 			{
-				float newPos = ItemList[i].localPosition.z + ((ItemList.Length-1) * postOffset);
+				float newPos = ItemList[i].localPosition.z + (ItemList.Length * postOffset);
 				ItemList[i].localPosition = new Vector3(0,0,newPos);
 			}
 

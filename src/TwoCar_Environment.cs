@@ -45,7 +45,7 @@ public class TwoCar_Environment : MonoBehaviour
 
 
 		// Wraps a segment behind zero forward by enviCount * postOffset. The controller passes
-		// Count - 1 as enviCount.
+		// Count as enviCount.
 		if (transform.localPosition.z < 0)
 		{
 			float newPos = transform.localPosition.z + (enviCount * postOffset);

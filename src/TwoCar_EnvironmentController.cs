@@ -78,7 +78,7 @@ public class TwoCar_EnvironmentController : MonoBehaviour {
 		for (int i = 0; i < EnvironmentList.Count; i++)
 		{
 			// Places segment i at i * postOffset.
-			EnvironmentList[i].InitPostitioning(i, EnvironmentList.Count - 1, postOffset, mEase);
+			EnvironmentList[i].InitPostitioning(i, EnvironmentList.Count, postOffset, mEase);
 			EnvironmentList[i].StartMoving();
 		}
 	}

@@ -59,6 +59,7 @@ public class TwoCar_GameController : MonoBehaviour
 	{
 		isGamePaused = false;
         currentLevel = 0;
+        moveSpeed = defaultMoveSpeed;
         TwoCarEvent.OnGame_LevelUp(currentLevel);
 		StartCoroutine(StartScoring());
 	}
