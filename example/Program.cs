@@ -31,7 +31,7 @@ public class Program
 	public static void Main()
 	{
 		Start();
-		Debug.Log("commands: wait SECONDS, key A|D|1|2, click NAME, press NAME, show, quit");
+		Run("help");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
