@@ -14,8 +14,8 @@ public class Program
 {
 	static readonly float[] lanes = { -4.5f, -1.5f, 1.5f, 4.5f };
 
-	public static List<GameObject> panels = new List<GameObject>();
-	public static List<UILabel> labels = new List<UILabel>();
+	static List<GameObject> panels = new List<GameObject>();
+	static List<UILabel> labels = new List<UILabel>();
 	public static TwoCar_UI ui;
 	public static TwoCar_PlayerController player;
 	public static TwoCar_EnvironmentController road;

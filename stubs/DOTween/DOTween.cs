@@ -17,7 +17,8 @@ namespace DG.Tweening
 	/// </summary>
 	public class Tween
 	{
-		internal bool paused, killed;
+		internal bool killed;
+		bool paused;
 		internal int scene = Host.loads;
 		float duration, elapsed;
 		Func<Action<float>> begin;
