@@ -73,6 +73,7 @@ public class TwoCar_CurveController : MonoBehaviour
 	float minTurningRate = 0;
 	float maxTurningRate = 0;
 	bool isLeft = false;
+	Coroutine autoTurningRoutine;
 
     /// <summary>
     /// Auto-turning begins only when level 2 is reached.
@@ -84,7 +85,11 @@ public class TwoCar_CurveController : MonoBehaviour
 			isAutoTurning = true;
 			minTurningRate = 5;
 			maxTurningRate = 15;
-            StartCoroutine(AutoTurning());
+			if (autoTurningRoutine != null)
+			{
+				StopCoroutine(autoTurningRoutine);
+			}
+            autoTurningRoutine = StartCoroutine(AutoTurning());
 		}
     }
 

@@ -58,6 +58,7 @@ public class TwoCar_EnemyCar : MonoBehaviour
 
         // Clears the knock-back left from a previous hit before the car is reused.
         mRigid.velocity = Vector3.zero;
+        mRigid.angularVelocity = Vector3.zero;
         mRigid.rotation = Quaternion.identity;
 
 
@@ -87,7 +88,7 @@ public class TwoCar_EnemyCar : MonoBehaviour
 
 	void OnReachEnd()
 	{
-		if (mTween != null && mTween.IsPlaying())
+		if (mTween != null && mTween.IsActive())
 		{
 			mTween.Kill();
 		}

@@ -21,6 +21,7 @@ public class TwoCar_GameController : MonoBehaviour
     public bool isGameStarted;
     public bool isNewHiScore;
     public int currentLevel = 0;
+    Coroutine scoringRoutine;
 
 
 	void Awake ()
@@ -61,7 +62,11 @@ public class TwoCar_GameController : MonoBehaviour
         currentLevel = 0;
         moveSpeed = defaultMoveSpeed;
         TwoCarEvent.OnGame_LevelUp(currentLevel);
-		StartCoroutine(StartScoring());
+		if (scoringRoutine != null)
+		{
+			StopCoroutine(scoringRoutine);
+		}
+		scoringRoutine = StartCoroutine(StartScoring());
 	}
 
 	void TwoCarEvent_OnGame_PauseE ()

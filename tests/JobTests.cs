@@ -76,6 +76,11 @@ public class JobTests : Game
 		float z = far.localPosition.z;
 		Enter("wait 0.25");
 		Assert.Equal(22 * 0.25f, z - far.localPosition.z, 1);
+		TwoCarEvent.OnGame_End();
+		Enter("wait 0.1");
+		TwoCarEvent.OnGame_Start();
+		Enter("wait 1.9");
+		Assert.Equal(2, Controller.currentScore);
 	}
 
 	[Fact]

@@ -114,6 +114,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
+		public Vector3 angularVelocity;
 
 		public Quaternion rotation
 		{
@@ -121,7 +122,7 @@ namespace UnityEngine
 		}
 
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
-		public void AddTorque(Vector3 torque) { }
+		public void AddTorque(Vector3 torque) { angularVelocity += torque; }
 	}
 
 	public class Collider : Component
