@@ -157,7 +157,7 @@ public class TwoCar_PlayerController : MonoBehaviour
 
     void OnMoveLaneCompleted(Transform targetCar)
     {                
-        targetCar.DOLocalRotate(new Vector3(0, 0, 0), (moveLaneTime * 0.5f));
+        targetCar.DOLocalRotate(Vector3.zero, (moveLaneTime * 0.5f));
     }
 
 

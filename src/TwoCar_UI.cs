@@ -33,7 +33,7 @@ public class TwoCar_UI : MonoBehaviour
     public UIEventTrigger btnPauseSmall;
     public UIEventTrigger btnPauseBig;
 
-    DG.Tweening.Tween TweenNewHiScore;
+    Tween TweenNewHiScore;
 
     /// <summary>
     /// Shared by every button and the end handler; WaitAndEnableButton clears it for 0.8 seconds
