@@ -117,8 +117,7 @@ public class TwoCar_CurveController : MonoBehaviour
 	{
 		get
 		{
-			float turn = 0;
-			turn = Random.Range(0.5f,2.5f);
+			float turn = Random.Range(0.5f,2.5f);
 			isLeft = !isLeft;
             if (isLeft)
             {
