@@ -85,7 +85,7 @@ public class GamePool : MonoBehaviour
 		// not be empty.
 		int RandSpawn = UnityEngine.Random.Range(0,PoolPrefabs.Count);
 		GameObject chosenPrefab = PoolPrefabs[RandSpawn];
-        GameObject g = Instantiate(chosenPrefab, spawn_post, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(chosenPrefab, spawn_post, Quaternion.identity);
         g.transform.SetParent(transform);
         g.transform.position = spawn_post;
         g.transform.rotation = Quaternion.identity;
